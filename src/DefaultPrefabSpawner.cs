@@ -81,7 +81,7 @@ namespace UnityEngine.Networking
             var prefab = GetPrefab(assetId);
             if (prefab != null)
             {
-                var spawned = Object.Instantiate<NetworkIdentity>(prefab, position, rotation);
+                var spawned = Object.Instantiate(prefab, position, rotation);
                 // Records this spawner and the asset id on the new copy, matching what
                 // OnServerSpawn sets on the server.
                 spawned.spawner = this;
